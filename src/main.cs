@@ -25,6 +25,8 @@ public class main : MonoBehaviour {
 	public AIPlayer myChaser1;
 	public seeker mySeeker;
 	public GameObject timeLeftText;
+	public GameObject pause;
+	public GameObject end;
 	/// <summary>
 	/// Fixed slots: even indices 0-8 are the rival team, odd indices 1-9 and 10 are the local team,
 	/// and slot 3 is always the local player. getPlayer reads every slot, so all eleven must be
@@ -165,6 +167,8 @@ public class main : MonoBehaviour {
 				startJustNow = false;
 
 				timeLeftText.SetActive(true);
+				pause.SetActive(true);
+				end.SetActive(true);
 				timer.Reset();
 				timer.Start();
 

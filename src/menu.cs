@@ -2,12 +2,13 @@ using UnityEngine;
 
 public class menu : MonoBehaviour {
 	public int type;//1 - pause, 2 - play, 3 - end
+	public GameObject other;//pause and play show each other
 	private bool pauseInRange = false;
 	private bool playInRange = false;
 	private bool endInRange = false;
 	// Use this for initialization
 	void Start () {
-		// Each button starts hidden.
+		// Each button starts hidden; main shows pause and end when a match starts.
 		this.transform.gameObject.SetActive(false);
 	}
 	
@@ -20,7 +21,7 @@ public class menu : MonoBehaviour {
 				// touchCount is above zero on every frame a finger is down, not just the first.
 				if (Input.GetMouseButtonDown (0) || Input.touchCount > 0) {
 					this.transform.gameObject.SetActive(false);
-					GameObject.Find("play").SetActive(true);
+					other.SetActive(true);
 					main.start = false;
 				}
 			}
@@ -29,7 +30,7 @@ public class menu : MonoBehaviour {
 
 				if (Input.GetMouseButtonDown (0) || Input.touchCount > 0) {
 					this.transform.gameObject.SetActive(false);
-					GameObject.Find("pause").SetActive(true);
+					other.SetActive(true);
 					main.start = true;
 				}
 			}

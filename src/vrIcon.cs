@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.SceneManagement;
 
 /// <summary>
 /// VR toggle icon: enlarges on gaze and switches mode on tap.
@@ -50,9 +51,12 @@ public class vrIcon : MonoBehaviour
         gameObject.GetComponent<SpriteRenderer>().enabled = true;
         inRange = false;
     }
+    /// <summary>
+    /// Back to the choice screen, where StartVRGame unticks the saved choice.
+    /// </summary>
     public void switchMode()
     {
-
-
+        PlayerPrefs.SetString("StartChoice", "backToMenu");
+        SceneManager.LoadScene(0);
     }
 }
