@@ -60,7 +60,8 @@ public static class Scenes
 		StartPhoneGame phone = make("StartPhoneGame", canvas, 0, 0, 0).AddComponent<StartPhoneGame>();
 		phone.gameObject.AddComponent<AudioSource>();
 		phone.gameObject.AddComponent<Trigger>().click = phone.onClick;
-		make("SaveChoice", canvas, 0, 0, 0).AddComponent<Toggle>();
+		// Ticked, as StartVRGame unticks it after a switch back from the game.
+		make("SaveChoice", canvas, 0, 0, 0).AddComponent<Toggle>().isOn = true;
 	}
 
 	/// <summary>A player's model: body parts as children, the held ball in front.</summary>

@@ -4,15 +4,45 @@ using Xunit;
 
 public class ChoiceTests : GameTest
 {
+	static readonly string[] helps = { "TimeHelp", "PracticeHelp", "StartGameHelp", "TeamHelp", "PositionHelp" };
+
 	[Fact]
 	public void choosingVrLoadsTheVrArenaAndASavedChoiceSkipsTheScreen()
 	{
-		run("toggle SaveChoice");
 		play(true);
 		Assert.Equal("VRLoadGame", Engine.sceneName);
 		Assert.True(main.inVrMode);
 		Engine.load(0);
 		run("wait 0.1");
 		Assert.Equal("VRLoadGame", Engine.sceneName);
+	}
+
+	[Fact]
+	public void aTapOnTheGazedModeIconGoesBackToTheChoiceScreenAndUnticksTheSavedChoice()
+	{
+		play(true);
+		// The icon takes a tap 700 ms after it is made.
+		run("wait 0.4", "look BackToMenu");
+		Assert.NotNull(GameObject.Find("BiggerVr"));
+		Assert.False(get<SpriteRenderer>("BackToMenu").enabled);
+		run("tap");
+		Assert.Equal("ChoiceScreen", Engine.sceneName);
+		run("wait 0.1");
+		Assert.Equal("ChoiceScreen", Engine.sceneName);
+		Assert.False(get<Toggle>("SaveChoice").isOn);
+	}
+
+	[Fact]
+	public void theHelpBoardsShowOnlyOnTheFirstRun()
+	{
+		play(false);
+		foreach (string help in helps) {
+			Assert.True(get<MeshRenderer>(help).enabled);
+		}
+		Engine.load("PhoneLoadGame");
+		run("wait 0.1");
+		foreach (string help in helps) {
+			Assert.False(get<MeshRenderer>(help).enabled);
+		}
 	}
 }

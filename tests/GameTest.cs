@@ -38,10 +38,13 @@ public abstract class GameTest
 		}
 	}
 
-	/// <summary>Chooses VR or phone on the choice screen and lets the game scene start.</summary>
+	/// <summary>
+	/// Chooses VR or phone on the choice screen, lets the game scene load, then waits out the 300 ms
+	/// that the menu items' taps wait after they are made.
+	/// </summary>
 	protected static void play(bool vr)
 	{
-		run(vr ? "click StartVRGame" : "click StartPhoneGame", "wait 0.4");
+		run(vr ? "click StartVRGame" : "click StartPhoneGame", "wait 0.02", "wait 0.4");
 	}
 
 	/// <summary>Runs frames until the condition holds, for at most this many seconds.</summary>
