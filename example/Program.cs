@@ -25,8 +25,12 @@ public static class Program
 		}) { IsBackground = true }.Start();
 		while (!lines.IsCompleted) {
 			if (lines.TryTake(out string line)) {
-				if (!execute(line)) {
-					return;
+				try {
+					if (!execute(line)) {
+						return;
+					}
+				} catch (Exception e) {
+					Console.WriteLine(e.GetType().Name + ": " + e.Message);
 				}
 			} else {
 				Engine.run(Engine.frameLength);

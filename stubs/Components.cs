@@ -39,7 +39,6 @@ namespace UnityEngine
 	public class Collision
 	{
 		public Transform transform;
-		public GameObject gameObject => transform.gameObject;
 	}
 
 	public class Material
@@ -98,7 +97,7 @@ namespace UnityEngine
 		public bool GetBool(string name) => parameters.TryGetValue(name, out bool value) && value;
 	}
 
-	public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
+	public enum FontStyle { Normal, Bold, BoldAndItalic }
 
 	public class TextMesh : Component
 	{

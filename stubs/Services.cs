@@ -21,10 +21,9 @@ namespace UnityEngine
 	public static class Time
 	{
 		public static float deltaTime;
-		public static float time;
 	}
 
-	public enum ScreenOrientation { Portrait, LandscapeLeft, LandscapeRight }
+	public enum ScreenOrientation { LandscapeLeft }
 
 	public static class Screen
 	{
