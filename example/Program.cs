@@ -2,6 +2,7 @@
 // a user's typed commands as the engine and its input would. It holds no game rule of its own.
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using UnityEngine;
@@ -68,6 +69,14 @@ public static class Program
 			Trigger button = target.GetComponent<Trigger>();
 			if (button != null && button.click != null) {
 				button.click();
+			} else if (GameObject.Find("GvrReticlePointer") == null && item(target)?.enter != null
+				&& !target.GetComponents<MonoBehaviour>().Any(b => b.GetType().GetMethod("OnMouseDown") != null)) {
+				// A touch on the phone screen: the pointer enters, taps and leaves.
+				item(target).enter();
+				tap();
+				if (Engine.sceneName == scene) {
+					item(target).exit?.Invoke();
+				}
 			} else {
 				Engine.message(target, "OnMouseDown");
 			}
@@ -78,10 +87,7 @@ public static class Program
 			target.GetComponent<Trigger>()?.up?.Invoke();
 			break;
 		case "tap":
-			Input.tapped = true;
-			Input.touchCount = 1;
-			Engine.frame();
-			Input.touchCount = 0;
+			tap();
 			break;
 		case "hold":
 			Input.tapped = true;
@@ -114,25 +120,41 @@ public static class Program
 		return true;
 	}
 
-	/// <summary>The head turns to the object; in VR the reticle leaves the last item and enters this one.</summary>
-	static void look(GameObject target)
+	static void tap()
 	{
-		Camera head = Camera.main;
-		if (head != null) {
-			head.transform.rotation = Quaternion.LookRotation(target.transform.position - head.transform.position);
-		}
-		if (GameObject.Find("GvrReticlePointer") == null) {
-			return;
-		}
+		Input.tapped = true;
+		Input.touchCount = 1;
+		Engine.frame();
+		Input.touchCount = 0;
+	}
+
+	/// <summary>The pointer handlers of the object, or of its first child that has them.</summary>
+	static Trigger item(GameObject target)
+	{
 		Trigger item = target.GetComponent<Trigger>();
 		for (int i = 0; item == null && i < target.transform.childCount; i++) {
 			item = target.transform.GetChild(i).GetComponent<Trigger>();
 		}
-		if (item == gazed) {
+		return item;
+	}
+
+	/// <summary>
+	/// The head turns to the object; in VR the reticle leaves the last item and enters this one. The
+	/// reticle sits on the camera, so nothing moves while the camera is off.
+	/// </summary>
+	static void look(GameObject target)
+	{
+		Camera head = Camera.main;
+		if (head == null) {
+			Console.WriteLine("no camera is on here: look changes nothing");
+			return;
+		}
+		head.transform.rotation = Quaternion.LookRotation(target.transform.position - head.transform.position);
+		if (GameObject.Find("GvrReticlePointer") == null || item(target) == gazed) {
 			return;
 		}
 		gazed?.exit?.Invoke();
-		gazed = item;
+		gazed = item(target);
 		gazed?.enter?.Invoke();
 	}
 
@@ -165,6 +187,18 @@ public static class Program
 		GameObject quaffle = GameObject.Find("quaffle");
 		screen += "ball: " + (main.index != -1 ? "held by " + main.players[main.index].getTransform().name : quaffle != null ? "loose at " + quaffle.transform.position : "caught") + "\n";
 		Transform me = main.players[3].getTransform();
-		return screen + "you: at " + me.position + ", looking " + me.GetChild(0).forward + "\n";
+		screen += "you: at " + me.position + ", looking " + me.GetChild(0).forward + "\n";
+		string[] helps = { "TimeHelp", "PracticeHelp", "StartGameHelp", "TeamHelp", "PositionHelp" };
+		screen += "help boards: " + string.Join(" ", helps.Where(h => GameObject.Find(h).GetComponent<MeshRenderer>().enabled)) + "\n";
+		screen += "time menu: " + (GameObject.Find("TimeMenu") != null ? "open" : "closed") + "\n";
+		Transform snitch = GameObject.Find("snitch").transform;
+		var parts = new Dictionary<string, Renderer> { ["quaffle"] = quaffle?.GetComponent<MeshRenderer>(), ["snitch"] = snitch.GetComponent<MeshRenderer>() };
+		for (int i = 0; i < snitch.childCount; i++) {
+			parts[snitch.GetChild(i).name] = snitch.GetChild(i).GetChild(0).GetComponent<MeshRenderer>();
+		}
+		foreach (Transform player in main.players.Select(p => p.getTransform())) {
+			parts[player.name] = player.Find("Tops").GetComponent<SkinnedMeshRenderer>();
+		}
+		return screen + "hidden: " + string.Join(" ", parts.Where(p => p.Value != null && !p.Value.enabled).Select(p => p.Key)) + "\n";
 	}
 }

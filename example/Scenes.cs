@@ -218,10 +218,11 @@ public static class Scenes
 		GameObject snitchBall = make("snitch", null, -40, 300, 40);
 		snitchBall.AddComponent<MeshRenderer>();
 		snitchBall.AddComponent<SphereCollider>().radius = 0.5f;
-		foreach (string part in new[] { "Body", "LeftWing", "RightWing" }) {
+		foreach (string part in new[] { "LeftWing", "RightWing" }) {
 			make("Mesh", make(part, snitchBall.transform, -40, 300, 40).transform, -40, 300, 40).AddComponent<MeshRenderer>();
 		}
 		snitch flyer = snitchBall.AddComponent<snitch>();
+		flyer.speed = 15;
 		flyer.gameStatus = status;
 		flyer.score1 = score1;
 		flyer.score2 = score2;

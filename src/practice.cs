@@ -175,8 +175,7 @@ public class practice : MonoBehaviour {
         }
         else if (main.position.GetComponent<position>().positionNum == 2)//keeper
         {
-            // Keeper keeps players 2, 3, 4 and 6 visible; the snitch children hidden here differ
-            // from the chaser branch.
+            // Keeper keeps players 2, 3, 4 and 6 visible.
             for (int x = 0; x < main.players.Length; x++)
             {
                 if (x != 2 && x != 3 && x != 4 && x != 6)
@@ -185,8 +184,8 @@ public class practice : MonoBehaviour {
                 }
             }
             snitch.GetComponent<MeshRenderer>().enabled = false;
+            snitch.transform.GetChild(0).GetChild(0).GetComponent<MeshRenderer>().enabled = false;
             snitch.transform.GetChild(1).GetChild(0).GetComponent<MeshRenderer>().enabled = false;
-            snitch.transform.GetChild(2).GetChild(0).GetComponent<MeshRenderer>().enabled = false;
             if (main.inVrMode == true)
             {
                 gameStatus.GetComponent<Text>().text = "1)Block the goal\n2)Tap the screen to throw";

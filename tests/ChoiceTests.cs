@@ -17,15 +17,22 @@ public class ChoiceTests : GameTest
 		Assert.Equal("VRLoadGame", Engine.sceneName);
 	}
 
-	[Fact]
-	public void aTapOnTheGazedModeIconGoesBackToTheChoiceScreenAndUnticksTheSavedChoice()
+	[Theory]
+	[InlineData(true)]
+	[InlineData(false)]
+	public void aTapOnTheGazedOrTouchedModeIconGoesBackToTheChoiceScreenAndUnticksTheSavedChoice(bool vr)
 	{
-		play(true);
+		play(vr);
 		// The icon takes a tap 700 ms after it is made.
-		run("wait 0.4", "look BackToMenu");
-		Assert.NotNull(GameObject.Find("BiggerVr"));
-		Assert.False(get<SpriteRenderer>("BackToMenu").enabled);
-		run("tap");
+		run("wait 0.4");
+		if (vr) {
+			run("look BackToMenu");
+			Assert.NotNull(GameObject.Find("BiggerVr"));
+			Assert.False(get<SpriteRenderer>("BackToMenu").enabled);
+			run("tap");
+		} else {
+			run("click BackToMenu");
+		}
 		Assert.Equal("ChoiceScreen", Engine.sceneName);
 		run("wait 0.1");
 		Assert.Equal("ChoiceScreen", Engine.sceneName);

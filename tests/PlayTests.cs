@@ -55,19 +55,18 @@ public class PlayTests : GameTest
 	{
 		play(true);
 		run("look Seeker", "tap");
-		get<snitch>("snitch").speed = 0;
-		main.start = true;
-		run("wait 0.1");
-		Transform snitch = GameObject.Find("snitch").transform;
-		slot(3).position = snitch.position;
-		run("wait 0.1");
+		startMatch(true);
+		// The user keeps looking at the snitch and holds the screen to boost.
+		while (main.start && score(1) == "0") {
+			run("look snitch", "hold 0.5");
+		}
 		Assert.Equal("15", score(1));
-		Assert.True(get<Text>("GameStatus").enabled);
 		Assert.Equal("+15 points", get<Text>("GameStatus").text);
-		slot(8).position = snitch.position;
-		run("wait 0.1");
+		int rival = int.Parse(score(2));
+		slot(8).position = GameObject.Find("snitch").transform.position;
+		run("wait 0.02");
 		Assert.Equal("15", score(1));
-		Assert.Equal("15", score(2));
+		Assert.Equal(rival + 15, int.Parse(score(2)));
 	}
 
 	[Fact]

@@ -13,6 +13,13 @@ public class RoundTests : GameTest
 
 	static GameObject heldBall(int x) => (x == 3 ? slot(x).GetChild(0) : slot(x)).Find("HeldQuaffle").gameObject;
 
+	/// <summary>Whether the snitch's body and its two wings are drawn.</summary>
+	static bool[] snitchShown()
+	{
+		Transform snitch = GameObject.Find("snitch").transform;
+		return new[] { snitch.GetComponent<MeshRenderer>().enabled, snitch.GetChild(0).GetChild(0).GetComponent<MeshRenderer>().enabled, snitch.GetChild(1).GetChild(0).GetComponent<MeshRenderer>().enabled };
+	}
+
 	/// <summary>Messes up what a round changes: places, the ball held by 5, throw flags, scores, texts, an outline.</summary>
 	static void mess(int role)
 	{
@@ -47,7 +54,7 @@ public class RoundTests : GameTest
 		Assert.True(quaffle.GetComponent<MeshRenderer>().enabled);
 		GameObject snitch = GameObject.Find("snitch");
 		Assert.Equal(snitchSpawn, snitch.transform.position);
-		Assert.True(snitch.GetComponent<MeshRenderer>().enabled);
+		Assert.All(snitchShown(), Assert.True);
 		Assert.Equal("Start Game", get<TextMesh>("StartGame").text);
 		Assert.Equal("Practice", get<TextMesh>("Practice").text);
 		Assert.True(get<MeshRenderer>("TimeText").enabled);
@@ -84,6 +91,8 @@ public class RoundTests : GameTest
 		run("look Practice");
 		Assert.True(until(() => main.start, 6));
 		run("wait 0.1");
+		// Only the seeker role needs the snitch.
+		Assert.All(snitchShown(), shown => Assert.Equal(role == 0, shown));
 		mess(role);
 		run("look end", "tap");
 		assertRestored(spawns, quaffleSpawn, snitchSpawn);
@@ -135,17 +144,25 @@ public class RoundTests : GameTest
 		Assert.Null(GameObject.Find("pause"));
 		Assert.NotNull(GameObject.Find("StartGame"));
 		Assert.True(until(() => !main.adPlaying, 3));
+		// After the VR ad the camera is off for a second, and with it the gaze.
+		Assert.True(until(() => Camera.main == null, 2));
+		run("look Seeker", "tap");
+		Assert.Equal("Chaser", main.position.name);
 	}
 
 	[Fact]
-	public void onThePhoneTheEndShowsAUnityAdThatHoldsTheCountdown()
+	public void onThePhoneATouchPausesResumesAndEndsAndTheUnityAdHoldsTheCountdown()
 	{
 		play(false);
 		startMatch(false);
-		run("wait 0.1");
-		// The phone scene has no gaze and menu has no OnMouseDown, so nothing a user does reaches the end button.
-		get<StartOver>("AgainText").startOverMethod();
+		run("wait 0.1", "click pause");
 		Assert.False(main.start);
+		Assert.NotNull(GameObject.Find("play"));
+		run("click play");
+		Assert.True(main.start);
+		run("click end");
+		Assert.False(main.start);
+		Assert.Null(GameObject.Find("end"));
 		Assert.True(main.adPlaying);
 		run("click StartGame", "wait 1", "click StartGame");
 		Assert.Equal("Start Game", get<TextMesh>("StartGame").text);
