@@ -67,18 +67,16 @@ public static class Program
 			break;
 		case "click":
 			Trigger button = target.GetComponent<Trigger>();
+			Trigger touched = item(target);
 			if (button != null && button.click != null) {
 				button.click();
-			} else if (GameObject.Find("GvrReticlePointer") == null && item(target)?.enter != null
-				&& !target.GetComponents<MonoBehaviour>().Any(b => b.GetType().GetMethod("OnMouseDown") != null)) {
+			} else if (!Engine.message(target, "OnMouseDown") && GameObject.Find("GvrReticlePointer") == null && touched?.enter != null) {
 				// A touch on the phone screen: the pointer enters, taps and leaves.
-				item(target).enter();
+				touched.enter();
 				tap();
 				if (Engine.sceneName == scene) {
-					item(target).exit?.Invoke();
+					touched.exit?.Invoke();
 				}
-			} else {
-				Engine.message(target, "OnMouseDown");
 			}
 			break;
 		case "press":
@@ -150,11 +148,12 @@ public static class Program
 			return;
 		}
 		head.transform.rotation = Quaternion.LookRotation(target.transform.position - head.transform.position);
-		if (GameObject.Find("GvrReticlePointer") == null || item(target) == gazed) {
+		Trigger looked = item(target);
+		if (GameObject.Find("GvrReticlePointer") == null || looked == gazed) {
 			return;
 		}
 		gazed?.exit?.Invoke();
-		gazed = item(target);
+		gazed = looked;
 		gazed?.enter?.Invoke();
 	}
 
@@ -188,8 +187,7 @@ public static class Program
 		screen += "ball: " + (main.index != -1 ? "held by " + main.players[main.index].getTransform().name : quaffle != null ? "loose at " + quaffle.transform.position : "caught") + "\n";
 		Transform me = main.players[3].getTransform();
 		screen += "you: at " + me.position + ", looking " + me.GetChild(0).forward + "\n";
-		string[] helps = { "TimeHelp", "PracticeHelp", "StartGameHelp", "TeamHelp", "PositionHelp" };
-		screen += "help boards: " + string.Join(" ", helps.Where(h => GameObject.Find(h).GetComponent<MeshRenderer>().enabled)) + "\n";
+		screen += "help boards: " + string.Join(" ", Scenes.helps.Where(h => GameObject.Find(h).GetComponent<MeshRenderer>().enabled)) + "\n";
 		screen += "time menu: " + (GameObject.Find("TimeMenu") != null ? "open" : "closed") + "\n";
 		Transform snitch = GameObject.Find("snitch").transform;
 		var parts = new Dictionary<string, Renderer> { ["quaffle"] = quaffle?.GetComponent<MeshRenderer>(), ["snitch"] = snitch.GetComponent<MeshRenderer>() };

@@ -14,6 +14,8 @@ public class Trigger : MonoBehaviour
 
 public static class Scenes
 {
+	public static readonly string[] helps = { "TimeHelp", "PracticeHelp", "StartGameHelp", "TeamHelp", "PositionHelp" };
+
 	public static void register()
 	{
 		Engine.clearScenes();
@@ -183,7 +185,7 @@ public static class Scenes
 		icon.biggerVr.AddComponent<SpriteRenderer>();
 		trigger(backToMenu, icon.InRange, icon.notInRange);
 
-		foreach (string help in new[] { "TimeHelp", "PracticeHelp", "StartGameHelp", "TeamHelp", "PositionHelp" }) {
+		foreach (string help in helps) {
 			make(help, menu, 20, 300, 40).AddComponent<MeshRenderer>().enabled = false;
 		}
 

@@ -4,8 +4,6 @@ using Xunit;
 
 public class ChoiceTests : GameTest
 {
-	static readonly string[] helps = { "TimeHelp", "PracticeHelp", "StartGameHelp", "TeamHelp", "PositionHelp" };
-
 	[Fact]
 	public void choosingVrLoadsTheVrArenaAndASavedChoiceSkipsTheScreen()
 	{
@@ -43,12 +41,12 @@ public class ChoiceTests : GameTest
 	public void theHelpBoardsShowOnlyOnTheFirstRun()
 	{
 		play(false);
-		foreach (string help in helps) {
+		foreach (string help in Scenes.helps) {
 			Assert.True(get<MeshRenderer>(help).enabled);
 		}
 		Engine.load("PhoneLoadGame");
 		run("wait 0.1");
-		foreach (string help in helps) {
+		foreach (string help in Scenes.helps) {
 			Assert.False(get<MeshRenderer>(help).enabled);
 		}
 	}

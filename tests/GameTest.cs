@@ -65,6 +65,13 @@ public abstract class GameTest
 		Assert.True(until(() => { if (!vr) run("click StartGame"); return main.start; }, 6));
 	}
 
+	/// <summary>Whether the snitch's body and its two wings are drawn.</summary>
+	protected static bool[] snitchShown()
+	{
+		Transform snitch = GameObject.Find("snitch").transform;
+		return new[] { snitch.GetComponent<MeshRenderer>().enabled, snitch.GetChild(0).GetChild(0).GetComponent<MeshRenderer>().enabled, snitch.GetChild(1).GetChild(0).GetComponent<MeshRenderer>().enabled };
+	}
+
 	protected static T get<T>(string name)
 	{
 		return GameObject.Find(name).GetComponent<T>();

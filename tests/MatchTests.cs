@@ -111,7 +111,6 @@ public class MatchTests : GameTest
 	{
 		play(true);
 		Text status = get<Text>("GameStatus");
-		Transform snitch = GameObject.Find("snitch").transform;
 		run("look Practice");
 		Assert.True(until(() => main.start, 6));
 		Assert.True(practice.inPractice);
@@ -122,7 +121,7 @@ public class MatchTests : GameTest
 		Assert.Equal("1)Run into the ball\n2)Tap the screen when you see a\ntarget in the goal", status.text);
 		Assert.Equal(0.5f, status.color.a);
 		Assert.True(shown(0) && new[] { 2, 4, 5, 6, 7, 8, 10 }.All(s => !shown(s)));
-		Assert.False(snitch.GetComponent<MeshRenderer>().enabled || snitch.GetChild(0).GetChild(0).GetComponent<MeshRenderer>().enabled || snitch.GetChild(1).GetChild(0).GetComponent<MeshRenderer>().enabled);
+		Assert.All(snitchShown(), Assert.False);
 		run("wait 0.1");
 		Assert.Equal("100:00", get<Text>("MyTimeText").text);
 		Assert.False(get<AudioSource>("Box001").isPlaying);

@@ -13,13 +13,6 @@ public class RoundTests : GameTest
 
 	static GameObject heldBall(int x) => (x == 3 ? slot(x).GetChild(0) : slot(x)).Find("HeldQuaffle").gameObject;
 
-	/// <summary>Whether the snitch's body and its two wings are drawn.</summary>
-	static bool[] snitchShown()
-	{
-		Transform snitch = GameObject.Find("snitch").transform;
-		return new[] { snitch.GetComponent<MeshRenderer>().enabled, snitch.GetChild(0).GetChild(0).GetComponent<MeshRenderer>().enabled, snitch.GetChild(1).GetChild(0).GetComponent<MeshRenderer>().enabled };
-	}
-
 	/// <summary>Messes up what a round changes: places, the ball held by 5, throw flags, scores, texts, an outline.</summary>
 	static void mess(int role)
 	{
