@@ -70,7 +70,10 @@ public static class Program
 			Trigger touched = item(target);
 			if (button != null && button.click != null) {
 				button.click();
-			} else if (!Engine.message(target, "OnMouseDown") && GameObject.Find("GvrReticlePointer") == null && touched?.enter != null) {
+			} else if (Engine.message(target, "OnMouseDown")) {
+				// The finger or mouse button is down on the frame of the click.
+				tap();
+			} else if (GameObject.Find("GvrReticlePointer") == null && touched?.enter != null) {
 				// A touch on the phone screen: the pointer enters, taps and leaves.
 				touched.enter();
 				tap();
