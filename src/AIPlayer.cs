@@ -146,6 +146,12 @@ public class AIPlayer : MonoBehaviour, IPlayer
                 yPos = main.getPlayerHoldingQuaffle().getTransform().position.y + (main.getPlayerHoldingQuaffle().getTransform().position.y - myGoalPos.y) / 2f;
                 zPos = main.getPlayerHoldingQuaffle().getTransform().position.z + (main.getPlayerHoldingQuaffle().getTransform().position.z - myGoalPos.z) / 2f;
             }
+            else
+            {
+                // With the ball loose the keeper holds its place.
+                yPos = transform.position.y;
+                zPos = transform.position.z;
+            }
 
 
 
@@ -434,6 +440,12 @@ public class AIPlayer : MonoBehaviour, IPlayer
                             thrownBall.SetActive(false);
                             transform.GetComponent<Animator>().SetBool("HoldQuaffle", true);
                             playerGivingUpFlag.getTransform().GetComponent<Animator>().SetBool("HoldQuaffle", false);
+                            // A robbed scorer drops its lock on the goal.
+                            if (playerGivingUpFlag is AIPlayer)
+                            {
+                                (playerGivingUpFlag as AIPlayer).rotationSpeed = 5f;
+                                (playerGivingUpFlag as AIPlayer).scorerIsLookingAtGoal = false;
+                            }
                         }
                         
                     }
@@ -668,7 +680,7 @@ public class AIPlayer : MonoBehaviour, IPlayer
     {
         if (main.players[3].getTransform().position.x < main.players[7].getTransform().position.x)
         {
-            return main.players[5].getTransform();
+            return main.players[7].getTransform();
         }
         return main.players[3].getTransform();
     }

@@ -99,6 +99,10 @@ public class main : MonoBehaviour {
 		}
 
 
+		// The ad of an earlier load of the scene is still loaded.
+		if (vrAd != null) {
+			vrAd.Unload ();
+		}
 		vrAd = new VRAd (myOmniVertId);
 		vrAd.AdStatusChanged += OnAdStatusChanged;
 		vrAd.LoadAd ();
@@ -230,15 +234,16 @@ public class main : MonoBehaviour {
 	}
 		
 	public static void ShowAd() {
-		// Set before either ad path starts. The VR path clears it in OnAdStatusChanged and the
-		// phone path in HandleShowResult.
-		adPlaying = true;
+		// Set only where an ad starts. The VR path clears it in OnAdStatusChanged and the phone
+		// path in HandleShowResult.
 		if (inVrMode) {
+			adPlaying = true;
 			vrAd.Show( true );
 
 		} else {
 			//Unity ad code
 			if (Advertisement.IsReady ("video")) {
+				adPlaying = true;
 				var options = new ShowOptions ();
 				options.resultCallback = HandleShowResult;
 				Advertisement.Show ("video", options);

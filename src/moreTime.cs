@@ -33,6 +33,10 @@ public class moreTime : MonoBehaviour {
 	}
 
 	public void OnMouseDown() {
+		// The click is also a press that Update sees later in this frame; restarting the stopwatch
+		// keeps the two to one step.
+		timer.Reset ();
+		timer.Start ();
 		onClick ();
 	}
 

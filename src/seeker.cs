@@ -91,8 +91,11 @@ public class seeker : MonoBehaviour, IPlayer
     {
         if (collision.transform.name == "snitch" && isActive == true)
         {
+            if (firstLook == false)
+            {
+                speed = speed - 5;
+            }
             firstLook = true;
-            speed = speed - 5;
             transform.GetComponent<Animator>().SetBool("Reach", false);
         }
         else

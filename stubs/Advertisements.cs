@@ -1,5 +1,6 @@
 // Stand-in for the Unity Ads service (UnityEngine.Advertisements): no ad network here. An ad is
-// always ready; Show prints a line that an ad ran and calls back Finished once it has played.
+// ready unless a test says none is; Show prints a line that an ad ran and calls back Finished once
+// it has played.
 using System;
 
 namespace UnityEngine.Advertisements
@@ -13,7 +14,9 @@ namespace UnityEngine.Advertisements
 
 	public static class Advertisement
 	{
-		public static bool IsReady(string placementId) => true;
+		public static bool ready = true;
+
+		public static bool IsReady(string placementId) => ready;
 
 		public static void Show(string placementId, ShowOptions showOptions)
 		{

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using UnityEngine;
+using UnityEngine.Advertisements;
 using Xunit;
 
 // The scripts keep their state in statics, so tests run one at a time.
@@ -20,6 +21,7 @@ public abstract class GameTest
 		main.index = -1;
 		main.timeLeft = 1800;
 		main.adPlaying = false;
+		Advertisement.ready = true;
 		main.colorType = 0;
 		main.myTeamColor = default;
 		main.otherTeamColor = default;

@@ -20,6 +20,9 @@ public class MatchTests : GameTest
 		run("look MoreTime", "tap");
 		Assert.NotNull(GameObject.Find("TimeMenu"));
 		Assert.Equal("1:00", get<TextMesh>("TimeText").text);
+		// A click on the gazed button is a press too, in the same frame: still one step.
+		run("wait 0.4", "click MoreTime");
+		Assert.Equal("1:30", get<TextMesh>("TimeText").text);
 	}
 
 	[Fact]

@@ -119,14 +119,19 @@ public class PlayTests : GameTest
 	{
 		play(true);
 		kickOff();
-		at(7, -40, 290, 40);
-		main.index = 7;
-		main.players[7].setHeldBall(true);
-		slot(4).position = slot(7).position;
+		Transform scorer = at(5, -40, 290, 40);
+		main.index = 5;
+		main.players[5].setHeldBall(true);
+		run("wait 0.02");
+		slot(4).position = scorer.position;
 		run("wait 0.1");
 		Assert.Equal(4, main.index);
-		Assert.False(slot(7).Find("HeldQuaffle").gameObject.activeSelf);
+		Assert.False(scorer.Find("HeldQuaffle").gameObject.activeSelf);
 		Assert.True(slot(4).Find("HeldQuaffle").gameObject.activeSelf);
+		// Robbed, the scorer turns gradually again instead of snapping to face a hoop.
+		scorer.rotation = Quaternion.LookRotation(new Vector3(1, 0, 0));
+		run("wait 0.02");
+		Assert.True(Vector3.Angle(scorer.forward, new Vector3(1, 0, 0)) < 20);
 		Transform keeper = at(1, 50, 288, 40);
 		slot(4).position = keeper.position;
 		run("wait 0.1");
@@ -134,6 +139,18 @@ public class PlayTests : GameTest
 		slot(2).position = keeper.position;
 		run("wait 0.1");
 		Assert.Equal(1, main.index);
+	}
+
+	[Fact]
+	public void aKeeperHoldsItsPlaceWhileTheBallIsLoose()
+	{
+		play(true);
+		kickOff();
+		quaffle(new Vector3(-40, 290, 40));
+		Transform keeper = at(1, 50, 290, 40);
+		run("wait 1");
+		Assert.Equal(-1, main.index);
+		Assert.True(keeper.position == new Vector3(50, 290, 40), "the keeper went to " + keeper.position);
 	}
 
 	[Fact]

@@ -1,5 +1,6 @@
 using cakeslice;
 using UnityEngine;
+using UnityEngine.Advertisements;
 using UnityEngine.UI;
 using Xunit;
 
@@ -161,6 +162,13 @@ public class RoundTests : GameTest
 		Assert.Equal("Start Game", get<TextMesh>("StartGame").text);
 		Assert.True(until(() => !main.adPlaying, 3));
 		run("click StartGame");
+		Assert.Equal("Starting in 3", get<TextMesh>("StartGame").text);
+
+		// With no Unity ad ready, nothing holds the next countdown.
+		startMatch(false);
+		Advertisement.ready = false;
+		run("wait 0.1", "click end", "click StartGame");
+		Assert.False(main.adPlaying);
 		Assert.Equal("Starting in 3", get<TextMesh>("StartGame").text);
 	}
 }
