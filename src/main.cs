@@ -63,7 +63,7 @@ public class main : MonoBehaviour {
 	public static bool inVrMode;
 	public static VRAd vrAd; 
 	private static Action<ShowResult> cm;
-	int myOmniVertId = 1452;
+	int myOmniVirtId = 1452;
 
 	void Start(){
 		Screen.orientation=ScreenOrientation.LandscapeLeft;
@@ -103,7 +103,7 @@ public class main : MonoBehaviour {
 		if (vrAd != null) {
 			vrAd.Unload ();
 		}
-		vrAd = new VRAd (myOmniVertId);
+		vrAd = new VRAd (myOmniVirtId);
 		vrAd.AdStatusChanged += OnAdStatusChanged;
 		vrAd.LoadAd ();
 	}
@@ -139,7 +139,7 @@ public class main : MonoBehaviour {
 			vrAd.Unload ();
 			vrAd = null;  
 		}
-		vrAd = new VRAd (myOmniVertId);
+		vrAd = new VRAd (myOmniVirtId);
 		vrAd.AdStatusChanged += OnAdStatusChanged;
 		vrAd.LoadAd ();
 	}

@@ -3,7 +3,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.Advertisements;
 using UnityEngine.UI;
 using cakeslice;
-using OmniVirtSDK;
+using OmniVirt;
 
 /// <summary>
 /// Match start button: the same countdown as practice, then match length is read from TimeText.

@@ -1,4 +1,4 @@
-// Stand-in for the OmniVirt VR ad service (namespaces OmniVirt and OmniVirtSDK): no ad network here.
+// Stand-in for the OmniVirt VR ad service: no ad network here.
 // An ad is ready once loaded; Show prints a line that an ad ran, and it completes once it has played.
 // Each change of status raises AdStatusChanged.
 using System;
@@ -40,13 +40,5 @@ namespace OmniVirt
 		{
 			loaded = false;
 		}
-	}
-}
-
-// startButton names this namespace without using anything from it; a namespace needs a type to exist.
-namespace OmniVirtSDK
-{
-	public static class SdkNamespace
-	{
 	}
 }
