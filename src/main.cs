@@ -5,7 +5,6 @@ using UnityEngine.UI;
 using System;
 using System.Diagnostics;
 using cakeslice;
-using System.Collections;
 using UnityEngine.Advertisements; 
 using UnityEngine.SceneManagement;
 using OmniVirt;
@@ -88,8 +87,8 @@ public class main : MonoBehaviour {
 		gameStatus.GetComponent<Text>().enabled = false;
 
 		// GetInt returns 0 for a missing key, so the help boards show only on the first run.
-		int helpShowing = PlayerPrefs.GetInt("HasPlayed");
-		if (helpShowing == 0) {
+		int hasPlayed = PlayerPrefs.GetInt("HasPlayed");
+		if (hasPlayed == 0) {
 			PlayerPrefs.SetInt("HasPlayed", 1);
 			GameObject.Find("TimeHelp").GetComponent<MeshRenderer> ().enabled = true;
 			GameObject.Find("PracticeHelp").GetComponent<MeshRenderer> ().enabled = true;
@@ -193,7 +192,7 @@ public class main : MonoBehaviour {
 				if (timeLeft == 0) {
 					start = false;
 					GameObject.Find ("Player").transform.GetChild(0).GetComponent<OutlineEffect>().lineColor1 = Color.black;
-					players[3].getTransform().GetComponent<Rigidbody>().velocity = new Vector3(0,0,0);
+					players[3].getTransform().GetComponent<Rigidbody>().velocity = Vector3.zero;
 					// int.Parse throws if a score label holds anything but an integer.
 					int team1Score = int.Parse (score1.GetComponent<Text> ().text);
 					int team2Score = int.Parse (score2.GetComponent<Text> ().text);
@@ -223,12 +222,10 @@ public class main : MonoBehaviour {
 				timer.Reset();
 				timer.Start();
 			}
-				// Despite their names, this holds whole minutes and the next line holds the
-				// remaining seconds. For example, 75 shows as "1:15".
-				string seconds = Mathf.Floor(timeLeft / 60).ToString("0");
-				string miliSeconds = Mathf.Floor(timeLeft % 60).ToString("00");
-				UnityEngine.UI.Text timeText = timeLeftText.GetComponent<UnityEngine.UI.Text>() as UnityEngine.UI.Text;
-				timeText.text = (seconds + ":" + miliSeconds);
+				// For example, 75 shows as "1:15".
+				string minutes = Mathf.Floor(timeLeft / 60).ToString("0");
+				string seconds = Mathf.Floor(timeLeft % 60).ToString("00");
+				timeLeftText.GetComponent<Text>().text = (minutes + ":" + seconds);
 
 		}
 	}
