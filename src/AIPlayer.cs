@@ -289,8 +289,6 @@ public class AIPlayer : MonoBehaviour, IPlayer
                 }
             }
 
-            Vector3 targetPos = myTargetLocation;
-            Vector3 targetRotation = myLookAtPos;
             float speed = chaserSpeed;
 
             // The carrier moves 5 units per second faster than the others.
@@ -298,8 +296,8 @@ public class AIPlayer : MonoBehaviour, IPlayer
                 speed += 5f;
             }
 
-            transform.position = Vector3.MoveTowards(transform.position, targetPos, speed * Time.deltaTime);
-            Quaternion rotationGoal = Quaternion.LookRotation((targetRotation - transform.position).normalized);
+            transform.position = Vector3.MoveTowards(transform.position, myTargetLocation, speed * Time.deltaTime);
+            Quaternion rotationGoal = Quaternion.LookRotation((myLookAtPos - transform.position).normalized);
             if (rotationSpeed == -1f)
             {
                 // Facing the goal here sets the flag that readyToScore needs before a shot.
@@ -422,12 +420,12 @@ public class AIPlayer : MonoBehaviour, IPlayer
                     }
                     else if (type != main.index)
                     {
-                        IPlayer playerGivingUpFlag = main.getPlayerHoldingQuaffle();
+                        IPlayer playerGivingUpBall = main.getPlayerHoldingQuaffle();
 
-                        playerGivingUpFlag.getTransform().GetComponent<Animator>().SetTrigger("StopThrow");
+                        playerGivingUpBall.getTransform().GetComponent<Animator>().SetTrigger("StopThrow");
 
                         // The ball is never taken from type 1.
-                        if (playerGivingUpFlag.getMyType() != 1)
+                        if (playerGivingUpBall.getMyType() != 1)
                         {
                             main.getPlayerHoldingQuaffle().setHeldBall(false);
                             main.getPlayerHoldingQuaffle().dontCatchNow();
@@ -439,12 +437,12 @@ public class AIPlayer : MonoBehaviour, IPlayer
                             heldBall.SetActive(true);
                             thrownBall.SetActive(false);
                             transform.GetComponent<Animator>().SetBool("HoldQuaffle", true);
-                            playerGivingUpFlag.getTransform().GetComponent<Animator>().SetBool("HoldQuaffle", false);
+                            playerGivingUpBall.getTransform().GetComponent<Animator>().SetBool("HoldQuaffle", false);
                             // A robbed scorer drops its lock on the goal.
-                            if (playerGivingUpFlag is AIPlayer)
+                            if (playerGivingUpBall is AIPlayer)
                             {
-                                (playerGivingUpFlag as AIPlayer).rotationSpeed = 5f;
-                                (playerGivingUpFlag as AIPlayer).scorerIsLookingAtGoal = false;
+                                (playerGivingUpBall as AIPlayer).rotationSpeed = 5f;
+                                (playerGivingUpBall as AIPlayer).scorerIsLookingAtGoal = false;
                             }
                         }
                         
@@ -536,21 +534,21 @@ public class AIPlayer : MonoBehaviour, IPlayer
         // candidate return false.
         if (main.position.GetComponent<position>().positionNum == 1)
         {
-            float seeker = Vector3.Distance(checkObjectPos, main.players[3].getTransform().position);
-            float scorer = Vector3.Distance(checkObjectPos, main.players[5].getTransform().position);
-            float scorer2 = Vector3.Distance(checkObjectPos, main.players[7].getTransform().position);
+            float chaser1Distance = Vector3.Distance(checkObjectPos, main.players[3].getTransform().position);
+            float chaser2Distance = Vector3.Distance(checkObjectPos, main.players[5].getTransform().position);
+            float chaser3Distance = Vector3.Distance(checkObjectPos, main.players[7].getTransform().position);
 
-            if (type == 3 && seeker < scorer && seeker < scorer2)
+            if (type == 3 && chaser1Distance < chaser2Distance && chaser1Distance < chaser3Distance)
             {
                 return true;
             }
 
-            if (type == 5 && scorer < seeker && scorer < scorer2)
+            if (type == 5 && chaser2Distance < chaser1Distance && chaser2Distance < chaser3Distance)
             {
                 return true;
             }
 
-            if (type == 7 && scorer2 < seeker && scorer2 < scorer)
+            if (type == 7 && chaser3Distance < chaser1Distance && chaser3Distance < chaser2Distance)
             {
                 return true;
             }
@@ -560,21 +558,21 @@ public class AIPlayer : MonoBehaviour, IPlayer
         }
         else
         {
-            float seeker = Vector3.Distance(checkObjectPos, main.players[9].getTransform().position);
-            float scorer = Vector3.Distance(checkObjectPos, main.players[5].getTransform().position);
-            float scorer2 = Vector3.Distance(checkObjectPos, main.players[7].getTransform().position);
+            float chaser1Distance = Vector3.Distance(checkObjectPos, main.players[9].getTransform().position);
+            float chaser2Distance = Vector3.Distance(checkObjectPos, main.players[5].getTransform().position);
+            float chaser3Distance = Vector3.Distance(checkObjectPos, main.players[7].getTransform().position);
 
-            if (type == 9 && seeker < scorer && seeker < scorer2)
+            if (type == 9 && chaser1Distance < chaser2Distance && chaser1Distance < chaser3Distance)
             {
                 return true;
             }
 
-            if (type == 5 && scorer < seeker && scorer < scorer2)
+            if (type == 5 && chaser2Distance < chaser1Distance && chaser2Distance < chaser3Distance)
             {
                 return true;
             }
 
-            if (type == 7 && scorer2 < seeker && scorer2 < scorer)
+            if (type == 7 && chaser3Distance < chaser1Distance && chaser3Distance < chaser2Distance)
             {
                 return true;
             }
@@ -586,21 +584,21 @@ public class AIPlayer : MonoBehaviour, IPlayer
     public bool otherTeamDistanceClosest()
     {
         // The ball position is always used here, whatever toWhat was.
-        float beater1 = Vector3.Distance(thrownBall.transform.position, main.players[2].getTransform().position);
-        float beater2 = Vector3.Distance(thrownBall.transform.position, main.players[4].getTransform().position);
-        float scorer2 = Vector3.Distance(thrownBall.transform.position, main.players[6].getTransform().position);
+        float chaser1Distance = Vector3.Distance(thrownBall.transform.position, main.players[2].getTransform().position);
+        float chaser2Distance = Vector3.Distance(thrownBall.transform.position, main.players[4].getTransform().position);
+        float chaser3Distance = Vector3.Distance(thrownBall.transform.position, main.players[6].getTransform().position);
 
-        if (type == 2 && beater1 < beater2 && beater1 < scorer2)
+        if (type == 2 && chaser1Distance < chaser2Distance && chaser1Distance < chaser3Distance)
         {
             return true;
         }
 
-        if (type == 4 && beater2 < beater1 && beater2 < scorer2)
+        if (type == 4 && chaser2Distance < chaser1Distance && chaser2Distance < chaser3Distance)
         {
             return true;
         }
 
-        if (type == 6 && scorer2 < beater1 && scorer2 < beater2)
+        if (type == 6 && chaser3Distance < chaser1Distance && chaser3Distance < chaser2Distance)
         {
             return true;
         }
@@ -609,40 +607,40 @@ public class AIPlayer : MonoBehaviour, IPlayer
     }
 
     private Vector3 getBestGoal() {
-        Vector3 bottomPos;
+        Vector3 keeperPos;
 
         if (main.position.GetComponent<position>().positionNum == 2)
         {
-            bottomPos = main.players[3].getTransform().position;
+            keeperPos = main.players[3].getTransform().position;
         }
         else
         {
-            bottomPos = main.players[1].getTransform().position;
+            keeperPos = main.players[1].getTransform().position;
         }
-        float yPos;
-        float zPos;
-        float xPos;
+        float goal1Distance;
+        float goal2Distance;
+        float goal3Distance;
         // Picks the hoop farthest from the defending player: players[0] for the odd team,
         // players[3] or players[1] for the even team. A tie falls to hoop 3.
         if (type % 2 == 1)
         {
-            yPos = Vector3.Distance(main.otherGoal1Pos, main.players[0].getTransform().position);
-            zPos = Vector3.Distance(main.otherGoal2Pos, main.players[0].getTransform().position);
-            xPos = Vector3.Distance(main.otherGoal3Pos, main.players[0].getTransform().position);
+            goal1Distance = Vector3.Distance(main.otherGoal1Pos, main.players[0].getTransform().position);
+            goal2Distance = Vector3.Distance(main.otherGoal2Pos, main.players[0].getTransform().position);
+            goal3Distance = Vector3.Distance(main.otherGoal3Pos, main.players[0].getTransform().position);
         }
         else
         {
-            yPos = Vector3.Distance(main.myGoal1Pos, bottomPos);
-            zPos = Vector3.Distance(main.myGoal2Pos, bottomPos);
-            xPos = Vector3.Distance(main.myGoal3Pos, bottomPos);
+            goal1Distance = Vector3.Distance(main.myGoal1Pos, keeperPos);
+            goal2Distance = Vector3.Distance(main.myGoal2Pos, keeperPos);
+            goal3Distance = Vector3.Distance(main.myGoal3Pos, keeperPos);
         }
 
 
-        if (yPos > zPos && yPos > xPos)
+        if (goal1Distance > goal2Distance && goal1Distance > goal3Distance)
         {
             return (type % 2 == 1 ? main.otherGoal1Pos : main.myGoal1Pos);
         }
-        else if (zPos > yPos && zPos > xPos)
+        else if (goal2Distance > goal1Distance && goal2Distance > goal3Distance)
         {
             return (type % 2 == 1 ? main.otherGoal2Pos : main.myGoal2Pos);
         }
@@ -821,7 +819,7 @@ public class AIPlayer : MonoBehaviour, IPlayer
         }
 
         // Types without a band return the origin.
-        return new Vector3();
+        return Vector3.zero;
     }
 
     private void setLight() {
@@ -949,7 +947,6 @@ public class AIPlayer : MonoBehaviour, IPlayer
         {
             tempScorePos = otherScoringPos;
         }
-        float young = Vector3.Angle(transform.forward, myGoalPos - transform.position);
         // A shot needs to be within 20 units of the team's scoring spot, facing the goal, and not
         // already throwing.
         return (Vector3.Distance(transform.position, tempScorePos) < 20f && scorerIsLookingAtGoal && !throwingAnimationGoing);
