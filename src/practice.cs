@@ -44,7 +44,7 @@ public class practice : MonoBehaviour {
         if (gameStatusTimer.ElapsedMilliseconds > 6000)
         {
             gameStatus.GetComponent<Text>().fontSize = 30;
-            gameStatus.GetComponent<Text>().color = new Color(1f, 1f, 1f, 1f);
+            gameStatus.GetComponent<Text>().color = Color.white;
             gameStatus.GetComponent<Text>().enabled = false;
             // Reset and Stop leave ElapsedMilliseconds at 0, so this block runs once per practice
             // start rather than every frame.
@@ -222,7 +222,7 @@ public class practice : MonoBehaviour {
     public void startOver()
     {
         gameStatus.GetComponent<Text>().fontSize = 30;
-        gameStatus.GetComponent<Text>().color = new Color(1f, 1f, 1f, 1f);
+        gameStatus.GetComponent<Text>().color = Color.white;
         gameStatus.GetComponent<Text>().enabled = false;
         inPractice = false;
         starting.color = Color.white;

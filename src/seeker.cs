@@ -111,11 +111,11 @@ public class seeker : MonoBehaviour, IPlayer
     /// </summary>
     void newPos()
     {
-        int x = 60;
-        int xx = rand.Next((int)transform.position.x - x, (int)transform.position.x + x);
-        int y = rand.Next((int)transform.position.y - x, (int)transform.position.y + x);
-        int z = rand.Next((int)transform.position.z - x, (int)transform.position.z + x);
-        pos = new Vector3(xx, y, z);
+        int range = 60;
+        int x = rand.Next((int)transform.position.x - range, (int)transform.position.x + range);
+        int y = rand.Next((int)transform.position.y - range, (int)transform.position.y + range);
+        int z = rand.Next((int)transform.position.z - range, (int)transform.position.z + range);
+        pos = new Vector3(x, y, z);
     }
 
     public void startOver()

@@ -101,11 +101,11 @@ public class snitch : MonoBehaviour
                     GameObject.Find("Box003").GetComponents<AudioSource>()[1].Play();
                     GameObject.Find("Box002").GetComponents<AudioSource>()[1].Play();
                 }
-                Text test = score1.GetComponent<Text>();
+                Text scoreText = score1.GetComponent<Text>();
                 // Score text must hold a plain integer, or int.Parse throws.
-                int x = int.Parse(test.text);
-                x = x + snitchPoints;
-                test.text = string.Empty + x;
+                int score = int.Parse(scoreText.text);
+                score = score + snitchPoints;
+                scoreText.text = string.Empty + score;
 
             }
             else if (main.getPlayer(collision.transform).getMyType() == 8)
@@ -124,10 +124,10 @@ public class snitch : MonoBehaviour
                     GameObject.Find("Box004").GetComponents<AudioSource>()[1].Play();
                     GameObject.Find("Box005").GetComponents<AudioSource>()[1].Play();
                 }
-                Text test = score2.GetComponent<Text>();
-                int x = int.Parse(test.text);
-                x = x + snitchPoints;
-                test.text = string.Empty + x;
+                Text scoreText = score2.GetComponent<Text>();
+                int score = int.Parse(scoreText.text);
+                score = score + snitchPoints;
+                scoreText.text = string.Empty + score;
 
             }
         }
@@ -139,11 +139,11 @@ public class snitch : MonoBehaviour
     }
     void newPos()
     {
-        int x = 60;
-        int xx = rand.Next((int)transform.position.x - x, (int)transform.position.x + x);
-        int y = rand.Next((int)transform.position.y - x, (int)transform.position.y + x);
-        int z = rand.Next((int)transform.position.z - x, (int)transform.position.z + x);
-        pos = new Vector3(xx, y, z);
+        int range = 60;
+        int x = rand.Next((int)transform.position.x - range, (int)transform.position.x + range);
+        int y = rand.Next((int)transform.position.y - range, (int)transform.position.y + range);
+        int z = rand.Next((int)transform.position.z - range, (int)transform.position.z + range);
+        pos = new Vector3(x, y, z);
     }
     public void startOver()
     {

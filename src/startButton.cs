@@ -71,14 +71,14 @@ public class startButton: MonoBehaviour {
                 }
                 else
                 {
-                    GameObject Quaffle = GameObject.Find("quaffle");
-                    if(Quaffle == null)
+                    GameObject quaffle = GameObject.Find("quaffle");
+                    if(quaffle == null)
                     {
                         Debug.Log("quaffle is null");
                     }
-                    if(Quaffle != null)
+                    if(quaffle != null)
                     {
-                        Quaffle.GetComponent<Outline>().enabled = true;
+                        quaffle.GetComponent<Outline>().enabled = true;
                     }
                 }
                 GameObject.Find("Team 1 Score").GetComponent<Text>().enabled = true;

@@ -5,11 +5,11 @@ using UnityEngine;
 /// </summary>
 public class thrownQuaffle : MonoBehaviour {
     public bool thrown;
-    Vector3 QspawnPoint;
+    Vector3 spawnPoint;
     public GameObject light;
     // Use this for initialization
     void Start () {
-        QspawnPoint = transform.position;
+        spawnPoint = transform.position;
         gameObject.transform.GetComponent<cakeslice.Outline>().enabled = false;
 	}
 	
@@ -29,7 +29,7 @@ public class thrownQuaffle : MonoBehaviour {
     }
     public void startOver()
     {
-        transform.position = QspawnPoint;
+        transform.position = spawnPoint;
         transform.rotation = new Quaternion();
         thrown = false;
         // Zeroing velocity stops leftover motion carrying over into the next match.
